@@ -13,7 +13,7 @@ public class StatsRight : MonoBehaviour
     private void Update()
     {
         essenceCountText.text = kitchenManager.TotalEssence.ToString();
-        heroCountText.text = "10";
+        heroCountText.text = GameObject.Find("Shop").GetComponent<Shop>().m_heroesCount.text;
     }
     public void ShowHeroHelp()
     {

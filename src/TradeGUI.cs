@@ -94,6 +94,7 @@ public class TradeGUI : MonoBehaviour
         }
         m_souls.text = "" + m_totalGold;
         // The preview opens with no extra hearts offered.
+        m_heroHearts.SetHearts(0, true);
         ShowHeroGhostHearts(0);
 
     }
