@@ -42,7 +42,7 @@ public class Pot : MonoBehaviour
         {
             // Income is linear in Level and rounded to two decimals, so it is 0 until the first
             // level-up.
-            return (float)Math.Round((double)(initialProductivity * Level), 2);
+            return (float)Math.Round(initialProductivity * Level, 2);
         }
     }
     public float HeartsPerSecond
@@ -98,7 +98,7 @@ public class Pot : MonoBehaviour
 
                 // Rounding to two decimals keeps repeated float additions from piling up stray
                 // digits in the total.
-                kitchenManager.TotalHearts = (float)Math.Round((double)(kitchenManager.TotalHearts + CurrentHeartIncome), 2);
+                kitchenManager.TotalHearts = (float)Math.Round(kitchenManager.TotalHearts + CurrentHeartIncome, 2);
                 progressBar.SetPercentage(0);
             }
             else
